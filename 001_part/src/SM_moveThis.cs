@@ -1,0 +1,29 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class SM_moveThis : MonoBehaviour
+{
+    public SM_moveThis()
+    {
+        translationSpeedY = 1;
+        local = true;
+    }
+
+    public virtual void Update()
+    {
+        bool localMode = true;
+        // Speeds are units per second; local mode moves along the object's own axes, otherwise
+        // along world axes.
+        if (local == localMode)
+            this.transform.Translate(new Vector3(translationSpeedX, translationSpeedY, translationSpeedZ) *
+                                     Time.deltaTime);
+        if (!local)
+            this.transform.Translate(
+                new Vector3(translationSpeedX, translationSpeedY, translationSpeedZ) * Time.deltaTime,
+                Space.World);
+    }
+
+    public virtual void Main()
+    {
+    }
+}
