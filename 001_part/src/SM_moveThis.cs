@@ -3,6 +3,9 @@ using UnityEngine;
 [System.Serializable]
 public partial class SM_moveThis : MonoBehaviour
 {
+    public float translationSpeedX, translationSpeedY, translationSpeedZ;
+    public bool local;
+
     public SM_moveThis()
     {
         translationSpeedY = 1;

@@ -3,6 +3,10 @@ using UnityEngine;
 [System.Serializable]
 public partial class SM_randoMMoveInBox : MonoBehaviour
 {
+    public float xspeed, yspeed, zspeed;
+    public float xDim, yDim, zDim;
+    public float speedDeviation;
+
     public SM_randoMMoveInBox()
     {
         xspeed = 1;

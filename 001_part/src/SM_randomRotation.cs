@@ -3,6 +3,8 @@ using UnityEngine;
 [System.Serializable]
 public partial class SM_randomRotation : MonoBehaviour
 {
+    public float rotationMaxX, rotationMaxY, rotationMaxZ;
+
     public SM_randomRotation() => rotationMaxY = 360;
     public virtual void Start()
     {

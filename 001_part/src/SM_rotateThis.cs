@@ -3,6 +3,10 @@ using UnityEngine;
 [System.Serializable]
 public partial class SM_rotateThis : MonoBehaviour
 {
+    public float rotationSpeedX, rotationSpeedY, rotationSpeedZ;
+    public bool local;
+    public Vector3 rotationVector;
+
     public SM_rotateThis()
     {
         rotationSpeedX = 90;

@@ -3,6 +3,10 @@ using UnityEngine;
 [System.Serializable]
 public partial class SM_trailFade : MonoBehaviour
 {
+    public float fadeInTime, stayTime, fadeOutTime;
+    public Renderer thisTrail;
+    public float timeElapsed, timeElapsedLast, percent;
+
     public SM_trailFade()
     {
         fadeInTime = 0.1f;

@@ -3,6 +3,8 @@ using UnityEngine;
 [System.Serializable]
 public partial class destroyThisTimed : MonoBehaviour
 {
+    public float destroyTime;
+
     public destroyThisTimed() => destroyTime = 5;
     /// <summary>
     /// Unity removes this object destroyTime seconds after Start; default five.

@@ -14,9 +14,11 @@ public class TestShowHideBanner : MonoBehaviour {
 
     public void ShowBanner() 
     {
+        FindObjectOfType<SampleAdManager>().ShowBanner();
     }
 
     public void HideBanner() 
     {
+        FindObjectOfType<SampleAdManager>().HideBanner();
     }
 }

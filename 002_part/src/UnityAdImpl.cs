@@ -8,7 +8,8 @@ using GameDataEditor;
 /// <summary>
 /// For now, there is no granularity for presenting product display option.
 /// </summary>
-public class UnityAdImpl : MonoBehaviour, IRewardVideoAdHandler, IInterestialAdHandler {
+public class UnityAdImpl : InterestialAdHandlerMB, IRewardVideoAdHandler, IInterestialAdHandler {
+    public override IInterestialAdHandler Handler { get { return this; } }
 
     #region IRewardVideoAdHandler implementation
 

@@ -1,0 +1,7 @@
+namespace SelnetixGames
+{
+    public static class DataManager
+    {
+        public static int totalCoins;
+    }
+}
