@@ -129,14 +129,15 @@ store.RestorePurchases();
 scene.Frame();
 
 WriteLine("-- rating panel");
+WriteLine("rating panel showing: " + rating.panel.activeInHierarchy);
 if (rating.panel.activeInHierarchy)
 {
     rating.buttons[4].onClick.Invoke();
     WriteLine($"stars lit: {rating.buttons.Count(b => b.GetComponent<Image>().color.Equals(rating.colorOn))}, submit enabled: {rating.submitButton.interactable}");
     rating.submitButton.onClick.Invoke();
     scene.Run(1.1f);
+    WriteLine("rating panel showing a second after submit: " + rating.panel.activeInHierarchy);
 }
-WriteLine("rating panel showing: " + rating.panel.activeInHierarchy);
 
 WriteLine("-- labels, frame rate and sharing");
 WriteLine("coins label: " + coins.GetComponent<UILabel>().text);

@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test is a new play session: the game's statics as a fresh run has them, a prefs file of its
-// own, the default frame rate, a new scene, and the console captured.
+// own, the default frame rate and platform, a new scene, and the console captured.
 public abstract class Session
 {
     protected readonly StringWriter log = new StringWriter();
@@ -26,6 +26,7 @@ public abstract class Session
                 if (!f.IsInitOnly && !f.IsLiteral && !type.ContainsGenericParameters)
                     f.SetValue(null, f.FieldType.IsValueType ? System.Activator.CreateInstance(f.FieldType) : null);
         Application.targetFrameRate = -1;
+        Application.platform = RuntimePlatform.LinuxPlayer;
         scene = new Scene();
     }
 
