@@ -91,7 +91,7 @@ while (Time.time < 6)
         goneToo = Time.time;
     if (Mathf.Abs(Time.time - 1) < Time.deltaTime / 2)
     {
-        WriteLine($"after {Time.time:F2}s at {Application.targetFrameRate} fps:");
+        WriteLine($"after {Time.time:F2}s at {Application.targetFrameRate} fps (rotations as quaternions x, y, z, w):");
         WriteLine($"  mover position {mover.transform.localPosition}");
         WriteLine($"  spinner rotation {spinner.transform.rotation}");
         WriteLine($"  random rotation {turned.transform.rotation}");
