@@ -252,13 +252,14 @@ namespace UnityEngine
             f.SetValue(target, value);
         }
 
-        IEnumerable<MonoBehaviour> Live() => objects.Where(o => o.activeInHierarchy)
-            .SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+        // The behaviours of active objects: Awake takes them all, Start and Update the enabled ones.
+        List<MonoBehaviour> Behaviours() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        IEnumerable<MonoBehaviour> Live() => Behaviours().Where(b => b.enabled).ToList();
 
         // Awake and OnEnable, per component, for every active object not yet awake.
         public void Load()
         {
-            foreach (MonoBehaviour b in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour b in Behaviours())
                 if (!b.awake)
                 {
                     b.awake = true;
