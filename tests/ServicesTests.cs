@@ -86,7 +86,7 @@ public class ServicesTests : Session
     public void SubmitWithFiveStarsOpensTheStorePageClosesASecondLaterAndOnlyOnce()
     {
         RatingPanel rating = Rating();
-        rating.Show();
+        rating.Level5CompleteShowIfNeeded(() => callbacks++);
         rating.buttons[4].onClick.Invoke();
         rating.SubmitButtonClick();
         rating.SubmitButtonClick();
@@ -94,9 +94,11 @@ public class ServicesTests : Session
         Assert.Single(Regex.Matches(log.ToString(), "rate:submit:5star"));
         scene.Run(0.9f);
         Assert.True(Showing(rating));
+        Assert.Equal(0, callbacks);
         scene.Run(0.2f);
         Assert.False(Showing(rating));
         Assert.True(Object.FindObjectOfType<UICamera>().enabled);
+        Assert.Equal(1, callbacks);
     }
 
     [Fact]
@@ -107,6 +109,7 @@ public class ServicesTests : Session
         rating.buttons[3].onClick.Invoke();
         rating.SubmitButtonClick();
         Assert.False(Showing(rating));
+        Assert.True(Object.FindObjectOfType<UICamera>().enabled);
         Assert.Equal(1, callbacks);
         Assert.DoesNotContain("OpenURL", log.ToString());
         rating.Show();

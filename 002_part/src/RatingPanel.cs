@@ -162,6 +162,11 @@ public class RatingPanel : MonoBehaviour
 		else
 		{
 			panel.SetActive(false);
+
+			UICamera cam = GameObject.FindObjectOfType<UICamera>();
+			if(cam != null) {
+				cam.enabled = true;
+			}
             HandleCallbackIfNeeded();
 		}
 
@@ -199,6 +204,7 @@ public class RatingPanel : MonoBehaviour
 		if(cam != null) {
 			cam.enabled = true;
 		}
+		HandleCallbackIfNeeded();
 	}
 
 	public void Show() {
