@@ -9,7 +9,7 @@ public partial class SM_destroyThisTimed : MonoBehaviour
     /// <summary>
     /// Unity removes this object destroyTime seconds after Start; default five.
     /// </summary>
-    public virtual void Start() => Destroy((Object) this.gameObject, destroyTime);
+    public virtual void Start() => Destroy(this.gameObject, destroyTime);
     public virtual void Update()
     {
     }

@@ -14,10 +14,9 @@ public partial class SM_moveThis : MonoBehaviour
 
     public virtual void Update()
     {
-        bool localMode = true;
         // Speeds are units per second; local mode moves along the object's own axes, otherwise
         // along world axes.
-        if (local == localMode)
+        if (local)
             this.transform.Translate(new Vector3(translationSpeedX, translationSpeedY, translationSpeedZ) *
                                      Time.deltaTime);
         if (!local)

@@ -17,9 +17,8 @@ public partial class SM_rotateThis : MonoBehaviour
 
     public virtual void Update()
     {
-        bool localMode = true;
         // Speeds are degrees per second around the object's own axes when local, else world axes.
-        if (local == localMode)
+        if (local)
             this.transform.Rotate(
                 new Vector3(rotationSpeedX, rotationSpeedY, rotationSpeedZ) * Time.deltaTime);
         if (!local)

@@ -16,8 +16,7 @@ public partial class SM_trailFade : MonoBehaviour
 
     public virtual void Start()
     {
-        Renderer renderer1 = thisTrail;
-        renderer1.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 1));
+        thisTrail.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 1));
         // The 0.01 s floor keeps the fade-in division from dividing by zero.
         if (!(fadeInTime >= 0.01f))
             fadeInTime = 0.01f;
@@ -32,14 +31,12 @@ public partial class SM_trailFade : MonoBehaviour
         if (!(timeElapsed > fadeInTime))
         {
             percent = timeElapsed / fadeInTime;
-            Renderer renderer1 = thisTrail;
-            renderer1.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, percent));
+            thisTrail.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, percent));
         }
 
         if (!(timeElapsed <= fadeInTime) && !(timeElapsed >= fadeInTime + stayTime))
         {
-            Renderer renderer1 = thisTrail;
-            renderer1.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 1));
+            thisTrail.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 1));
         }
 
         if (!(timeElapsed < fadeInTime + stayTime) && !(timeElapsed >= fadeInTime + stayTime + fadeOutTime))
@@ -47,8 +44,7 @@ public partial class SM_trailFade : MonoBehaviour
             // Fade-out keeps its own clock; with fadeOutTime 0.7, alpha is 0.5 after 0.35 s.
             timeElapsedLast += Time.deltaTime;
             percent = 1 - timeElapsedLast / fadeOutTime;
-            Renderer renderer1 = thisTrail;
-            renderer1.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, percent));
+            thisTrail.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, percent));
         }
     }
 
