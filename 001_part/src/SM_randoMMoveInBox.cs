@@ -34,24 +34,24 @@ public partial class SM_randoMMoveInBox : MonoBehaviour
         this.transform.Translate(new Vector3(xspeed, yspeed, zspeed) * Time.deltaTime);
 
         // box walls
-        if (!(this.transform.localPosition.x <= xDim))
+        if (this.transform.localPosition.x > xDim)
             xspeed = -Mathf.Abs(xspeed);
 
         // Each wall sets the sign instead of flipping it, so an object past a wall always heads
         // back inside rather than jittering across it.
-        if (!(this.transform.localPosition.x >= -xDim))
+        if (this.transform.localPosition.x < -xDim)
             xspeed = Mathf.Abs(xspeed);
 
-        if (!(this.transform.localPosition.y <= yDim))
+        if (this.transform.localPosition.y > yDim)
             yspeed = -Mathf.Abs(yspeed);
 
-        if (!(this.transform.localPosition.y >= -yDim))
+        if (this.transform.localPosition.y < -yDim)
             yspeed = Mathf.Abs(yspeed);
 
-        if (!(this.transform.localPosition.z <= zDim))
+        if (this.transform.localPosition.z > zDim)
             zspeed = -Mathf.Abs(zspeed);
 
-        if (!(this.transform.localPosition.z >= -zDim))
+        if (this.transform.localPosition.z < -zDim)
             zspeed = Mathf.Abs(zspeed);
     }
     public virtual void Main()

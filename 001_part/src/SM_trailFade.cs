@@ -18,7 +18,7 @@ public partial class SM_trailFade : MonoBehaviour
     {
         thisTrail.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 1));
         // The 0.01 s floor keeps the fade-in division from dividing by zero.
-        if (!(fadeInTime >= 0.01f))
+        if (fadeInTime < 0.01f)
             fadeInTime = 0.01f;
         percent = timeElapsed / fadeInTime;
     }
@@ -26,20 +26,20 @@ public partial class SM_trailFade : MonoBehaviour
     public virtual void Update()
     {
         timeElapsed += Time.deltaTime;
-        // With defaults, it fades in over 0 to 0.1 s, holds until 1.1 s, then fades out until 1.8
-        // s.
-        if (!(timeElapsed > fadeInTime))
+        // With defaults, it fades in over 0 to 0.1 s, holds until 1.1 s,
+        // then fades out until 1.8 s.
+        if (timeElapsed <= fadeInTime)
         {
             percent = timeElapsed / fadeInTime;
             thisTrail.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, percent));
         }
 
-        if (!(timeElapsed <= fadeInTime) && !(timeElapsed >= fadeInTime + stayTime))
+        if (timeElapsed > fadeInTime && timeElapsed < fadeInTime + stayTime)
         {
             thisTrail.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 1));
         }
 
-        if (!(timeElapsed < fadeInTime + stayTime) && !(timeElapsed >= fadeInTime + stayTime + fadeOutTime))
+        if (timeElapsed >= fadeInTime + stayTime && timeElapsed < fadeInTime + stayTime + fadeOutTime)
         {
             // Fade-out keeps its own clock; with fadeOutTime 0.7, alpha is 0.5 after 0.35 s.
             timeElapsedLast += Time.deltaTime;
