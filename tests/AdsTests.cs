@@ -53,9 +53,9 @@ public class AdsTests : Session
     [InlineData("HandleShowResult", ShowResult.Finished, "OnAdFinishSuccessful")]
     [InlineData("HandleShowResult", ShowResult.Skipped, "OnAdFinishSuccessful")]
     [InlineData("HandleShowResult", ShowResult.Failed, "OnAdError")]
-    [InlineData("HandleShowResult2", ShowResult.Finished, "OnVideoAdFinishSuccessful")]
-    [InlineData("HandleShowResult2", ShowResult.Skipped, "OnVideoAdHide")]
-    [InlineData("HandleShowResult2", ShowResult.Failed, "OnVideoAdError")]
+    [InlineData("HandleRewardVideoShowResult", ShowResult.Finished, "OnVideoAdFinishSuccessful")]
+    [InlineData("HandleRewardVideoShowResult", ShowResult.Skipped, "OnVideoAdHide")]
+    [InlineData("HandleRewardVideoShowResult", ShowResult.Failed, "OnVideoAdError")]
     public void EachShowResultFiresItsEvent(string handler, ShowResult result, string expected)
     {
         UnityAdImpl ad = Add<UnityAdImpl>();

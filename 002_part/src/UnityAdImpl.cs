@@ -48,13 +48,13 @@ public class UnityAdImpl : InterestialAdHandlerMB, IRewardVideoAdHandler, IInter
     public bool ShowVideoAds() {
 		ShowOptions options = new ShowOptions
 		{
-			resultCallback = HandleShowResult2
+			resultCallback = HandleRewardVideoShowResult
 		};
 		Advertisement.Show("rewardedVideo", options);
 		return true;
     }
 
-	private void HandleShowResult2(ShowResult result)
+	private void HandleRewardVideoShowResult(ShowResult result)
 	{
 		switch (result)
 		{
