@@ -89,8 +89,7 @@ public class UnityIAPImpl : IAPHandlerMB, IIAPHandler, IStoreListener
     
     IAPItem IIAPHandler.GetStoreItemData(Enums.InAppPurchasesID itemID)
     {
-        IAPItem storeItem = IAPUtil.GetItem(itemID);
-        return storeItem;
+        return IAPUtil.GetItem(itemID);
     }
 
     void IStoreListener.OnInitialized(IStoreController controller, IExtensionProvider extensions) 
@@ -108,10 +107,10 @@ public class UnityIAPImpl : IAPHandlerMB, IIAPHandler, IStoreListener
         Debug.Log("UnityIAPImpl::OnInitializeFailed => FAIL : " + error);
     }
 
-    void IStoreListener.OnPurchaseFailed(Product i, PurchaseFailureReason p) 
+    void IStoreListener.OnPurchaseFailed(Product product, PurchaseFailureReason failureReason) 
     {
         Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}",
-            i.definition.storeSpecificId, p));
+            product.definition.storeSpecificId, failureReason));
 
         if (OnPurchaseFailure != null)
         {
