@@ -58,13 +58,13 @@ public class RatingPanel : MonoBehaviour
 
 		if(!alreadyAccountedForThisPlaySession) {
 			alreadyAccountedForThisPlaySession = true;
-            int v = PlayerPrefs.GetInt("selnetix_rating_play_session_count", 0) + 1;
-            PlayerPrefs.SetInt("selnetix_rating_play_session_count", v);
+            int playSessionCount = PlayerPrefs.GetInt("selnetix_rating_play_session_count", 0) + 1;
+            PlayerPrefs.SetInt("selnetix_rating_play_session_count", playSessionCount);
 
-			if(v >= 3) {
+			if(playSessionCount >= 3) {
 				Show();
 			}
-			Debug.Log("Rating::PlaySessionCount: " + v);
+			Debug.Log("Rating::PlaySessionCount: " + playSessionCount);
 		}
 	}
     OnRatingDoneHandler onRatingDone;
