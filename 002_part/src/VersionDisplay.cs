@@ -8,7 +8,7 @@ public class VersionDisplay : MonoBehaviour {
         UILabel lbl = GetComponent<UILabel>();
         if (lbl != null)
         {
-            lbl.text = Application.version.ToString();
+            lbl.text = Application.version;
         }
     }
 }
